@@ -120,6 +120,7 @@ namespace ZaltaDor.Modules
                                 columns.ConstantColumn(40);
                                 columns.RelativeColumn();
                                 columns.RelativeColumn();
+                                columns.RelativeColumn();
                             });
 
 
