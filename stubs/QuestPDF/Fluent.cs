@@ -31,10 +31,12 @@ namespace QuestPDF.Fluent
         {
             var pages = new DocumentContainer();
             compose(pages);
-            var pdf = new PdfDocument();
-            foreach (var page in pages.Pages)
-                page.Render(pdf);
-            pdf.Save(filePath);
+            using (var pdf = new PdfDocument())
+            {
+                foreach (var page in pages.Pages)
+                    page.Render(pdf);
+                pdf.Save(filePath);
+            }
         }
 
         class DocumentContainer : IDocumentContainer
