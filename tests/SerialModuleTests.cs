@@ -68,15 +68,16 @@ namespace ZaltaDor.Tests
         void Receive(string text)
         {
             WriteAtFar(text);
-            for (int i = 0; i < 100 && ModulePort().BytesToRead < text.Length; i++)
-                Thread.Sleep(20);
             RaiseDataReceived();
         }
 
+        /// <summary>Writes text at the Arduino's end and waits until the port has it.</summary>
         void WriteAtFar(string text)
         {
             using (var far = new FileStream(Far, FileMode.Open, FileAccess.Write))
                 far.Write(Encoding.ASCII.GetBytes(text), 0, text.Length);
+            for (int i = 0; i < 100 && ModulePort().BytesToRead < text.Length; i++)
+                Thread.Sleep(20);
         }
 
         void RaiseDataReceived()
@@ -168,8 +169,6 @@ namespace ZaltaDor.Tests
             module.RegisterDataReceivedCallback(packets.Add);
             module.OpenPort(Port, 9600);
             WriteAtFar("9,9\r");
-            for (int i = 0; i < 100 && ModulePort().BytesToRead < 4; i++)
-                Thread.Sleep(20);
 
             module.DiscardInBuffer();
             Receive("1,1\r");
