@@ -6,7 +6,6 @@ using System.IO.Ports;
 using System.Reflection;
 using System.Text;
 using System.Threading;
-using HarmonyLib;
 using Xunit;
 using ZaltaDor.Modules;
 
@@ -26,20 +25,10 @@ namespace ZaltaDor.Tests
         string Port => Path.Combine(folder, "ttyZaltaDor");
         string Far => Path.Combine(folder, "arduino");
 
-        /// <summary>
-        /// Mono's SerialPort.ReceivedBytesThreshold setter only throws NotImplementedException, so
-        /// OpenPort would stop before Open; here it does nothing instead. The threshold only paces
-        /// DataReceived, which Mono never raises.
-        /// </summary>
+        /// <summary>OpenPort stops before Open on Mono unless the threshold setter is patched.</summary>
         static SerialModuleTests()
         {
-            new Harmony("ZaltaDor.Tests").Patch(AccessTools.PropertySetter(typeof(SerialPort), nameof(SerialPort.ReceivedBytesThreshold)),
-                prefix: new HarmonyMethod(typeof(SerialModuleTests), nameof(SkipThreshold)));
-        }
-
-        static bool SkipThreshold()
-        {
-            return false;
+            MonoSerialThreshold.Apply();
         }
 
         public SerialModuleTests()
