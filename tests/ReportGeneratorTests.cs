@@ -161,6 +161,9 @@ namespace ZaltaDor.Tests
             Line(text, "1", "Area", "25", "cm²");
             Line(text, "6", "Tensile Strength at Yield", "15", "N/cm²");
             Line(text, "8", "Tensile Strength at Max", "2", "N/cm²");
+            Line(text, "3", "Yield Elongation", "3.1", "mm");
+            Line(text, "5", "Break Elongation", "12.2", "mm");
+            Line(text, "11", "Max Elongation", "10.1", "mm");
             Assert.Contains("Passed", text);
         }
 
