@@ -135,8 +135,9 @@ namespace ZaltaDor.Modules
             string chunk = _serialPort.ReadExisting();
             data = data + chunk; //Append input string data to larger string
 
-            //If the data stream has finished
-            if (chunk.Length > 0 && chunk.Substring(chunk.Length - 1, 1) == "\r")
+            //Each carriage return ends a packet, wherever it stands in the gathered text
+            int end;
+            while ((end = data.IndexOf('\r')) >= 0)
             {
                 /*
                  * Debug console print code used to verify packets are not being dropped and that 
@@ -145,14 +146,14 @@ namespace ZaltaDor.Modules
                 Console.Write("Data Coming:");
                 Console.WriteLine(data);
 
-                // The handler receives the whole accumulated text, including the trailing carriage
-                // return, and the buffer is cleared only after the handler returns.
-                string nostring = data;
+                // The handler receives one packet, including its carriage return but not the line
+                // feed of a "\r\n" ending; the text after it stays for the next packet.
+                string nostring = data.Substring(0, end + 1).TrimStart('\n');
 
-                // With no handler registered the packet is still dropped, because the buffer is
-                // cleared regardless.
+                // With no handler registered the packet is still dropped, because it is taken off
+                // the buffer regardless.
                 _dataReceivedCallback?.Invoke(nostring); //Pass data string back to main form
-                data = ""; //Clear the data string in this instance
+                data = data.Substring(end + 1); //Keep what follows the packet in this instance
             }
            
         }

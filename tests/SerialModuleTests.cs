@@ -139,6 +139,9 @@ namespace ZaltaDor.Tests
             Assert.Equal(new[] { "12.5,3.4\r" }, packets);
             Receive("7,1\r");
             Assert.Equal(new[] { "12.5,3.4\r", "7,1\r" }, packets);
+            Receive("8,2\r\n9,");
+            Receive("3\r\n");
+            Assert.Equal(new[] { "12.5,3.4\r", "7,1\r", "8,2\r", "9,3\r" }, packets);
         }
 
         [Fact]
