@@ -148,11 +148,11 @@ namespace ZaltaDor.Modules
 
                 // The handler receives one packet, including its carriage return but not the line
                 // feed of a "\r\n" ending; the text after it stays for the next packet.
-                string nostring = data.Substring(0, end + 1).TrimStart('\n');
+                string packet = data.Substring(0, end + 1).TrimStart('\n');
 
                 // With no handler registered the packet is still dropped, because it is taken off
                 // the buffer regardless.
-                _dataReceivedCallback?.Invoke(nostring); //Pass data string back to main form
+                _dataReceivedCallback?.Invoke(packet); //Pass data string back to main form
                 data = data.Substring(end + 1); //Keep what follows the packet in this instance
             }
            
