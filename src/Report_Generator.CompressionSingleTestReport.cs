@@ -201,7 +201,7 @@ namespace ZaltaDor.Modules
                         x.DefaultTextStyle(xi => xi.FontSize(8));
                         // The version comes from global_data, so the report shows the version of
                         // the build that produced it.
-                        x.Span("Zaltador" + " Ver." + global_data.AppVersion);
+                        x.Span("Zaltador Ver." + global_data.AppVersion);
 
                     });
 

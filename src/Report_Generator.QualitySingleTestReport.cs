@@ -143,9 +143,9 @@ namespace ZaltaDor.Modules
                             }
 
                             row("1", "Area", area_cm2.ToString(),"cm²");
-                            row("2", "Yield Force", yield_load.ToString(),"N");
+                            row("2", "Yield Force", yield_load,"N");
                             row("3", "Yield Elongation", yield_elongation, "mm");
-                            row("4", "Break Force", breaking_load.ToString(),"N");
+                            row("4", "Break Force", breaking_load,"N");
                             row("5", "Break Elongation", elongation_break_load, "mm");
                             // The stored yield strength is scaled down by 100, so "1500" prints as
                             // 15.
@@ -153,7 +153,7 @@ namespace ZaltaDor.Modules
                             row("7", "Tensile Strength at Break", (double.Parse(tensile_strength_breaking_load) / 100).ToString(), "N/cm²");
                             row("8", "Tensile Strength at Max", max_load_N_cm2.ToString(), "N/cm²");
                             row("9", "% Elongation", elongation_max_load_percent, "%");
-                            row("10", "Max Force", max_load.ToString(), "N");
+                            row("10", "Max Force", max_load, "N");
                             row("11", "Max Elongation", elongation_max_load, "mm");
 
 
